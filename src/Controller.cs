@@ -226,6 +226,8 @@ namespace ORiN2.ManagedCAO
             lock (_syncRoot)
             {
                 ((CCaoDisposableMessage)sender).Release();
+                // The list is null after ReleaseManagedObjects, so a late request ends here.
+                if (_createdMessageList == null) return;
 
                 GenericsWeakReference<CCaoDisposableMessage> found = null;
                 foreach (GenericsWeakReference<CCaoDisposableMessage> x in _createdMessageList)
@@ -252,8 +254,8 @@ namespace ORiN2.ManagedCAO
             // Monitor locks are reentrant, so callers that already hold _syncRoot can call this.
             lock (_syncRoot)
             {
-                // The list is null after ReleaseManagedObjects. Late dispose requests then return
-                // here instead of throwing.
+                // The list is null after ReleaseManagedObjects; calls made after that return here
+                // instead of throwing.
                 if (_createdMessageList == null) return;
                 // Walks backwards so RemoveAt does not shift indices that have not been checked
                 // yet.

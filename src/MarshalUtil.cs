@@ -14,6 +14,11 @@ namespace ORiN2.ManagedCAO
 		/// <returns>解放後の参照カウント</returns>
 		public static int ReleaseComObject(object obj)
 		{
+			// An object that is not a COM object holds no count to release.
+			if (!Marshal.IsComObject(obj))
+			{
+				return 0;
+			}
 			// The runtime callable wrapper's count goes down by one; zero means this process no
 			// longer holds the COM object.
 			int count = Marshal.ReleaseComObject(obj);
