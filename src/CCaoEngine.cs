@@ -34,12 +34,12 @@ namespace ORiN2.ManagedCAO
 			{
 				return;
 			}
-            // The flag is set before the COM objects are created, so if construction throws, later
-            // calls do not retry and fields stay null.
-            _initialized = true;
             this._rawCaoEngine = new CaoEngine();
             this._engineStatus = new CCaoEngineStatus(this._rawCaoEngine.EngineStatus);
             this._workspaces = new CCaoWorkspaces(this._rawCaoEngine.Workspaces);
+            // The flag is set after the COM objects are created, so if construction throws, the
+            // next call tries again.
+            _initialized = true;
         }
 		#endregion
 
