@@ -17,11 +17,11 @@ namespace ORiN2.ManagedCAO
             _rawCaoEngineStatus = status;
         }
 
-        public System.DateTime CurrentDataTime
+        public DateTime CurrentDataTime
         {
-            // The COM value comes back boxed. Casting through object unboxes it to DateTime and
-            // throws if it holds another type.
-            get { return (System.DateTime)(object)_rawCaoEngineStatus.CurrentDateTime; }
+            // The COM value comes back boxed. The cast unboxes it to DateTime and throws if it
+            // holds another type.
+            get { return (DateTime)_rawCaoEngineStatus.CurrentDateTime; }
         }
 
         public string ComputerName
@@ -40,7 +40,7 @@ namespace ORiN2.ManagedCAO
 
         public DateTime StartDateTime
         {
-            get { return (DateTime)(object)_rawCaoEngineStatus.StartDateTime; }
+            get { return (DateTime)_rawCaoEngineStatus.StartDateTime; }
         }
 
         public object Values(string strName)

@@ -37,9 +37,9 @@ namespace ORiN2.ManagedCAO
 
         public string[] GetVariableNames(string bstrOption)
         {
-            // The COM call returns the names boxed. The cast through object unboxes them to a
-            // string array and throws if the runtime type differs.
-            return (string[])(object)_rawCaoExtension.get_VariableNames(bstrOption);
+            // The COM call returns the names as an object. The cast makes them a string array and
+            // throws if the runtime type differs.
+            return (string[])_rawCaoExtension.get_VariableNames(bstrOption);
         }
 
         public CCaoVariables Variables

@@ -79,7 +79,7 @@ namespace ORiN2.ManagedCAO
 
         public string[] GetExtensionNames(string bstrOption)
         {
-            return (string[])(object)_rawCaoController.get_ExtensionNames(bstrOption);
+            return (string[])_rawCaoController.get_ExtensionNames(bstrOption);
         }
 
         public CCaoExtensions Extensions
@@ -89,7 +89,7 @@ namespace ORiN2.ManagedCAO
 
         public string[] GetFileNames(string bstrOption)
         {
-            return (string[])(object)_rawCaoController.get_FileNames(bstrOption);
+            return (string[])_rawCaoController.get_FileNames(bstrOption);
         }
 
         public CCaoFiles Files
@@ -114,7 +114,7 @@ namespace ORiN2.ManagedCAO
 
         public string[] GetRobotNames(string bstrOption)
         {
-            return (string[])(object)_rawCaoController.get_RobotNames(bstrOption);
+            return (string[])_rawCaoController.get_RobotNames(bstrOption);
         }
 
         public CCaoRobots Robots
@@ -130,7 +130,7 @@ namespace ORiN2.ManagedCAO
 
         public string[] GetTaskNames(string bstrOption)
         {
-            return (string[])(object)_rawCaoController.get_TaskNames(bstrOption);
+            return (string[])_rawCaoController.get_TaskNames(bstrOption);
         }
 
         public CCaoTasks Tasks
@@ -140,7 +140,7 @@ namespace ORiN2.ManagedCAO
 
         public string[] GetVariableNames(string bstrOption)
         {
-            return (string[])(object)_rawCaoController.get_VariableNames(bstrOption);
+            return (string[])_rawCaoController.get_VariableNames(bstrOption);
         }
 
         public CCaoVariables Variables
@@ -150,7 +150,7 @@ namespace ORiN2.ManagedCAO
 
         public string[] GetCommandNames(string bstrOption)
         {
-            return (string[])(object)_rawCaoController.get_CommandNames(bstrOption);
+            return (string[])_rawCaoController.get_CommandNames(bstrOption);
         }
 
         public CCaoCommands Commands
@@ -234,7 +234,7 @@ namespace ORiN2.ManagedCAO
                 {
                     // Compares by reference, because the sender is the tracked message instance
                     // itself.
-                    if ((object)x.Target == sender)
+                    if (x.Target == sender)
                     {
                         found = x;
                         break;
