@@ -21,8 +21,7 @@ namespace ORiN2.ManagedCAO
 			}
 			// The runtime callable wrapper's count goes down by one; zero means this process no
 			// longer holds the COM object.
-			int count = Marshal.ReleaseComObject(obj);
-			return count;
+			return Marshal.ReleaseComObject(obj);
 		}
 	}
 }
