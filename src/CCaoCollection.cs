@@ -125,11 +125,11 @@ namespace ORiN2.ManagedCAO
 			}
 			// The name is read before Release, because afterwards the wrapped COM reference is
 			// null.
-			string tmpStr = item.Name;
+			string name = item.Name;
 			item.Release(); //CCaoObjectの実体の解放(親を持つ子が削除された場合は、CCaoObjectの実体も解放しないとリークしたものにマネージ側として触れてしまう)
 			// The COM-side entry is removed after the managed wrapper is released, keeping both
 			// sides in step.
-			this.RemoveRawObject(tmpStr);
+			this.RemoveRawObject(name);
 			return bRemove;
 		}
 
